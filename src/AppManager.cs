@@ -77,16 +77,19 @@ namespace OpenReady
             return potDoDatoteke;
         }
 
-        public static void ShraniPodatke()
+        /// <summary>
+        /// Returns false when nothing was written, so that callers report no success.
+        /// </summary>
+        public static bool ShraniPodatke()
         {
             // With nothing loaded there is nothing to save, and no empty file is created.
-            if (TrenutniVprasalnik == null) return;
+            if (TrenutniVprasalnik == null) return false;
 
-            // Unlike loading, saving prefers the project-level data folder whenever it exists and
-            // only otherwise writes to the path relative to the working directory.
+            // Like loading, saving prefers the path relative to the working directory and only
+            // otherwise writes to the project-level data folder, when that exists.
             potDoDatoteke = JeAnglescina ? "data/questions.json" : "data/vprasanja.json";
             string altPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..\\..\\..\\data", JeAnglescina ? "questions.json" : "vprasanja.json");
-            if (File.Exists(altPath))
+            if (!File.Exists(potDoDatoteke) && File.Exists(altPath))
             {
                 potDoDatoteke = altPath;
             }
@@ -102,11 +105,13 @@ namespace OpenReady
                 var options = new JsonSerializerOptions { WriteIndented = true, PropertyNameCaseInsensitive = true };
                 string jsonVsebina = JsonSerializer.Serialize(TrenutniVprasalnik, options);
                 File.WriteAllText(potDoDatoteke, jsonVsebina);
+                return true;
             }
             catch (Exception ex)
             {
                 // A failed write is reported in Slovene only, whatever the chosen language.
                 MessageBox.Show($"Napaka pri shranjevanju podatkov: {ex.Message}", "Napaka", MessageBoxButton.OK, MessageBoxImage.Error);
+                return false;
             }
         }
 

@@ -113,10 +113,14 @@ namespace OpenReady
             };
 
             // The question is added to the shared in-memory questionnaire before saving. If the
-            // save fails it stays in memory, and the success message is still shown.
+            // save fails it is taken out again and the page stays open, without a success message.
             AppManager.PridobiVprasalnik().Kategorije[_kategorijaIndex].Vprasanja.Add(novoVprasanje);
             // Saves to the file for the currently selected language only.
-            AppManager.ShraniPodatke();
+            if (!AppManager.ShraniPodatke())
+            {
+                AppManager.PridobiVprasalnik().Kategorije[_kategorijaIndex].Vprasanja.Remove(novoVprasanje);
+                return;
+            }
 
             string zgodbaUspeh = AppManager.JeAnglescina ? "Success" : "Uspeh";
             MessageBox.Show(AppManager.JeAnglescina ? "New attribute was successfully added to the questionnaire!" : "Nov atribut je bil uspešno dodan v vprašalnik!", zgodbaUspeh, MessageBoxButton.OK, MessageBoxImage.Information);

@@ -63,7 +63,7 @@ namespace OpenReady
                 RunInfo1.Text = "Uteži se spreminjajo na ravni osnovnih atributov, ne na ravni kategorij.";
                 RunInfo2.Text = "Uteži so privzeto nastavljene na ";
                 RunInfo3.Text = ", kar pomeni ";
-                RunInfo4.Text = "““pomemben vpliv””";
+                RunInfo4.Text = "“pomemben vpliv”";
                 RunInfo5.Text = ". To lahko spremenite tako: 0 – ni vpliva, 1 – majhen vpliv in 3 – kritičen vpliv za uspeh.";
                 BtnNavodila.Content = "📄 Navodila za spremembo uteži in atributov";
 

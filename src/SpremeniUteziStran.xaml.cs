@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -6,6 +8,7 @@ namespace OpenReady
     public partial class SpremeniUteziStran : Page
     {
         private int _kategorijaIndex;
+        private List<int> _zacetneUtezi;
 
         public SpremeniUteziStran(int kategorijaIndex)
         {
@@ -23,8 +26,10 @@ namespace OpenReady
 
             NastaviJezik();
             // The sliders bind two-way to Utez on these same question objects, so moving a slider
-            // changes the shared questionnaire at once, before any save.
+            // changes the shared questionnaire at once, before any save; Cancel puts back the
+            // weights noted here.
             SeznamVprasanj.ItemsSource = kategorija.Vprasanja;
+            _zacetneUtezi = kategorija.Vprasanja.Select(v => v.Utez).ToList();
         }
 
         private void NastaviJezik()
@@ -56,11 +61,12 @@ namespace OpenReady
         }
 
         /// <summary>
-        /// Cancel only navigates away; slider changes already written to Utez stay in memory and
-        /// are not reverted.
+        /// Cancel puts back the weights the page opened with, then navigates away.
         /// </summary>
         private void BtnPreklici_Click(object sender, RoutedEventArgs e)
         {
+            var vprasanja = AppManager.PridobiVprasalnik().Kategorije[_kategorijaIndex].Vprasanja;
+            for (int i = 0; i < _zacetneUtezi.Count; i++) vprasanja[i].Utez = _zacetneUtezi[i];
             Window window = Window.GetWindow(this);
             if (window != null)
             {
@@ -71,7 +77,8 @@ namespace OpenReady
         private void BtnShrani_Click(object sender, RoutedEventArgs e)
         {
             // Saving persists whatever the sliders have already written, then returns to the list.
-            AppManager.ShraniPodatke();
+            // After a failed save the page stays open.
+            if (!AppManager.ShraniPodatke()) return;
             string msg = AppManager.JeAnglescina 
                 ? "Weights have been successfully saved and will be considered in the maturity calculation." 
                 : "Uteži so bile uspešno shranjene in se bodo upoštevale pri izračunu zrelosti.";

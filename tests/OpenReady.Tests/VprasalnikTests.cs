@@ -40,6 +40,38 @@ namespace OpenReady.Tests
         }
 
         [Fact]
+        public void ShranjeneUteziSeNalozijoZnova()
+        {
+            // Both the working directory's data folder and the one three levels above the build
+            // output hold the questionnaire, as when the data is copied beside the program.
+            string prejsnja = Directory.GetCurrentDirectory();
+            string delovna = Directory.CreateTempSubdirectory().FullName;
+            string projektna = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..\\..\\..\\data");
+            string json = JsonSerializer.Serialize(Nalozi("vprasanja.json"));
+            try
+            {
+                Directory.CreateDirectory(Path.Combine(delovna, "data"));
+                Directory.CreateDirectory(projektna);
+                File.WriteAllText(Path.Combine(delovna, "data", "vprasanja.json"), json);
+                File.WriteAllText(Path.Combine(projektna, "vprasanja.json"), json);
+                Directory.SetCurrentDirectory(delovna);
+
+                AppManager.JeAnglescina = false;
+                AppManager.NaloziPodatke();
+                AppManager.TrenutniVprasalnik.Kategorije[0].Vprasanja[0].Utez = 3;
+                AppManager.ShraniPodatke();
+
+                Assert.Equal(3, AppManager.NaloziVprasalnikZaJezik(false).Kategorije[0].Vprasanja[0].Utez);
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(prejsnja);
+                Directory.Delete(delovna, true);
+                Directory.Delete(projektna, true);
+            }
+        }
+
+        [Fact]
         public void IzracunDaOdstotkePoKategorijahInSkupaj()
         {
             var vprasalnik = Nalozi("vprasanja.json");
