@@ -96,8 +96,8 @@ namespace OpenReady
                 string.IsNullOrWhiteSpace(TxtOdg2.Text) ||
                 string.IsNullOrWhiteSpace(TxtOdg3.Text))
             {
-                string zgodba = AppManager.JeAnglescina ? "Warning" : "Opozorilo";
-                MessageBox.Show(AppManager.JeAnglescina ? "Please fill in all fields!" : "Prosimo, izpolnite vsa polja!", zgodba, MessageBoxButton.OK, MessageBoxImage.Warning);
+                string naslovOpozorila = AppManager.JeAnglescina ? "Warning" : "Opozorilo";
+                MessageBox.Show(AppManager.JeAnglescina ? "Please fill in all fields!" : "Prosimo, izpolnite vsa polja!", naslovOpozorila, MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
 
@@ -122,8 +122,8 @@ namespace OpenReady
                 return;
             }
 
-            string zgodbaUspeh = AppManager.JeAnglescina ? "Success" : "Uspeh";
-            MessageBox.Show(AppManager.JeAnglescina ? "New attribute was successfully added to the questionnaire!" : "Nov atribut je bil uspešno dodan v vprašalnik!", zgodbaUspeh, MessageBoxButton.OK, MessageBoxImage.Information);
+            string naslovUspeha = AppManager.JeAnglescina ? "Success" : "Uspeh";
+            MessageBox.Show(AppManager.JeAnglescina ? "New attribute was successfully added to the questionnaire!" : "Nov atribut je bil uspešno dodan v vprašalnik!", naslovUspeha, MessageBoxButton.OK, MessageBoxImage.Information);
 
             Window okno = Window.GetWindow(this);
             if (okno != null) okno.Content = new Sprememba();

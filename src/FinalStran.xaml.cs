@@ -61,21 +61,21 @@ namespace OpenReady
 
         private void IzracunajInPrikazi()
         {
-            var hubRezultat = ZrelostniIzracun.Izracunaj(AppManager.PridobiVprasalnik());
+            var rezultatIzracuna = ZrelostniIzracun.Izracunaj(AppManager.PridobiVprasalnik());
             TextBlock[] UI_Kategorije = { TxtKat1, TxtKat2, TxtKat3, TxtKat4, TxtKat5, TxtKat6, TxtKat7, TxtKat8 };
             TextBlock[] UI_Labele = { TxtKat1Label, TxtKat2Label, TxtKat3Label, TxtKat4Label, TxtKat5Label, TxtKat6Label, TxtKat7Label, TxtKat8Label };
 
             // The loop is bounded by both the number of scores and the eight on-screen rows, so
             // extra categories are ignored and missing ones leave rows blank.
-            for (int i = 0; i < hubRezultat.OdstotkiPoKategorijah.Count && i < UI_Kategorije.Length; i++)
+            for (int i = 0; i < rezultatIzracuna.OdstotkiPoKategorijah.Count && i < UI_Kategorije.Length; i++)
             {
-                UI_Kategorije[i].Text = $"{hubRezultat.OdstotkiPoKategorijah[i]}%";
+                UI_Kategorije[i].Text = $"{rezultatIzracuna.OdstotkiPoKategorijah[i]}%";
                 // Category names from the questionnaire replace the fixed labels where one exists.
                 // The colon is appended to match the label style.
                 if (i < AppManager.PridobiVprasalnik().Kategorije.Count) UI_Labele[i].Text = AppManager.PridobiVprasalnik().Kategorije[i].Ime + ":";
             }
 
-            int skupniOdstotek = hubRezultat.SkupniOdstotek;
+            int skupniOdstotek = rezultatIzracuna.SkupniOdstotek;
             TxtSkupnaOcena.Text = $"{skupniOdstotek}%";
             TxtSkupnaRaven.Text = ZrelostniIzracun.DolociRaven(skupniOdstotek, AppManager.JeAnglescina);
 
@@ -99,16 +99,16 @@ namespace OpenReady
             // Removes a leading "Od …:" or "From …:" up to the first colon. For example, "From X:
             // Do Y" becomes "Do Y". Text without that opening, or without any colon, is returned
             // with only leading whitespace trimmed.
-            string modrodel = besedilo.TrimStart();
-            if (modrodel.StartsWith("Od ", StringComparison.OrdinalIgnoreCase) || modrodel.StartsWith("From ", StringComparison.OrdinalIgnoreCase))
+            string obrezanoBesedilo = besedilo.TrimStart();
+            if (obrezanoBesedilo.StartsWith("Od ", StringComparison.OrdinalIgnoreCase) || obrezanoBesedilo.StartsWith("From ", StringComparison.OrdinalIgnoreCase))
             {
-                int indexDvopicja = modrodel.IndexOf(':');
+                int indexDvopicja = obrezanoBesedilo.IndexOf(':');
                 if (indexDvopicja >= 0)
                 {
-                    return modrodel.Substring(indexDvopicja + 1).TrimStart();
+                    return obrezanoBesedilo.Substring(indexDvopicja + 1).TrimStart();
                 }
             }
-            return modrodel;
+            return obrezanoBesedilo;
         }
 
         private void BtnOgledOdgovorov_Click(object sender, RoutedEventArgs e)
@@ -288,10 +288,10 @@ namespace OpenReady
                             page.PageColor(Colors.White);
                             page.DefaultTextStyle(x => x.FontSize(11));
 
-                            string naslovPoroilaPDF = AppManager.JeAnglescina ? "ORGANISATIONAL MATURITY REPORT FOR CO-CREATION BASED ON OGD" : "POROČILO O ORGANIZACIJSKI ZRELOSTI ZA SOUSTVARJANJE NA PODLAGI OPJS";
+                            string naslovPorocilaPDF = AppManager.JeAnglescina ? "ORGANISATIONAL MATURITY REPORT FOR CO-CREATION BASED ON OGD" : "POROČILO O ORGANIZACIJSKI ZRELOSTI ZA SOUSTVARJANJE NA PODLAGI OPJS";
 
                             page.Header().BorderBottom(1).BorderColor(Colors.Grey.Lighten2).PaddingBottom(10)
-                                .Text(naslovPoroilaPDF).SemiBold().FontSize(16).FontColor("#005A9E");
+                                .Text(naslovPorocilaPDF).SemiBold().FontSize(16).FontColor("#005A9E");
 
                             page.Content().PaddingVertical(1, Unit.Centimetre).Column(col =>
                             {
@@ -307,8 +307,8 @@ namespace OpenReady
 
                                 col.Item().PaddingTop(15).LineHorizontal(1).LineColor(Colors.Grey.Lighten3);
 
-                                string sporzitev = AppManager.JeAnglescina ? "RESULTS BY CATEGORY" : "REZULTATI PO KATEGORIJAH";
-                                col.Item().PaddingTop(10).PaddingBottom(5).Text(sporzitev).Bold().FontSize(14).FontColor("#005A9E");
+                                string naslovRezultatov = AppManager.JeAnglescina ? "RESULTS BY CATEGORY" : "REZULTATI PO KATEGORIJAH";
+                                col.Item().PaddingTop(10).PaddingBottom(5).Text(naslovRezultatov).Bold().FontSize(14).FontColor("#005A9E");
 
                                 // The PDF reads labels and percentages back from the on-screen
                                 // TextBlocks, so it always matches what the page shows. It only
@@ -337,8 +337,8 @@ namespace OpenReady
                                 }
 
                                 col.Item().PaddingTop(15).LineHorizontal(1).LineColor(Colors.Grey.Lighten3);
-                                string poOraznog = AppManager.JeAnglescina ? "RECOMMENDATIONS FOR IMPROVEMENT" : "PRIPOROČILA ZA IZBOLJŠAVE";
-                                col.Item().PaddingTop(15).Text(poOraznog).Bold().FontSize(16).FontColor("#005A9E");
+                                string naslovPriporocil = AppManager.JeAnglescina ? "RECOMMENDATIONS FOR IMPROVEMENT" : "PRIPOROČILA ZA IZBOLJŠAVE";
+                                col.Item().PaddingTop(15).Text(naslovPriporocil).Bold().FontSize(16).FontColor("#005A9E");
 
                                 int steviloPDFPriporocil = 0;
                                 foreach (var kat in AppManager.PridobiVprasalnik().Kategorije)
@@ -399,8 +399,8 @@ namespace OpenReady
                         });
                     }).GeneratePdf(dialog.FileName);
 
-                    string sporocilaPosebnosti = AppManager.JeAnglescina ? "Saved" : "Shranjeno";
-                    MessageBox.Show(AppManager.JeAnglescina ? "The PDF report has been successfully saved to your computer!" : "PDF poročilo je bilo uspešno shranjeno na vaš računalnik!", sporocilaPosebnosti, MessageBoxButton.OK, MessageBoxImage.Information);
+                    string sporocilaUspeha = AppManager.JeAnglescina ? "Saved" : "Shranjeno";
+                    MessageBox.Show(AppManager.JeAnglescina ? "The PDF report has been successfully saved to your computer!" : "PDF poročilo je bilo uspešno shranjeno na vaš računalnik!", sporocilaUspeha, MessageBoxButton.OK, MessageBoxImage.Information);
                 }
                 catch (Exception ex)
                 {

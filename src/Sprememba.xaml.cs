@@ -137,7 +137,7 @@ namespace OpenReady
             string naslov = AppManager.JeAnglescina ? "Instructions for changing weights and attributes" : "Navodila za spremembo uteži in atributov";
 
             // Slovensko besedilo strani
-            string bytI = @"**Atributi**
+            string slo = @"**Atributi**
 
 Orodje temelji na modelu s 32 atributi, ki merijo različne elemente organizacijske zrelosti za soustvarjanje na podlagi odprtih podatkov.
 
@@ -238,7 +238,7 @@ If an attribute is assigned a weight of 0, it will not affect the maturity score
             var win = Window.GetWindow(this);
 
             if (win != null)
-                win.Content = new InfoStran(naslov, AppManager.JeAnglescina ? ang : bytI, this);
+                win.Content = new InfoStran(naslov, AppManager.JeAnglescina ? ang : slo, this);
 
         }
 
@@ -295,10 +295,10 @@ If an attribute is assigned a weight of 0, it will not affect the maturity score
         {
             // The flag is read before the new MainWindow is created, so whatever its construction
             // does cannot change which toggle is set.
-            bool daLiJeJeziEng = AppManager.JeAnglescina;
+            bool angVerzija = AppManager.JeAnglescina;
 
             MainWindow main = new MainWindow();
-            if (daLiJeJeziEng)
+            if (angVerzija)
             {
                 main.BtnEN.IsChecked = true;
 

@@ -19,7 +19,7 @@ namespace OpenReady
         public static RezultatIzracuna Izracunaj(VprasalnikModel vprasalnik)
         {
             double celotnaUtezVsota = 0;
-            double skupniMaksimalniMoznojekkumulativa = 0;
+            double skupnaMaksimalnaVsota = 0;
             List<int> odstotkiPoKategorijah = new();
 
             foreach (Kategorija kategorija in vprasalnik.Kategorije)
@@ -43,7 +43,7 @@ namespace OpenReady
                 }
 
                 celotnaUtezVsota += utezVsotaKategorije;
-                skupniMaksimalniMoznojekkumulativa += maksimalnaKategorijeVsote;
+                skupnaMaksimalnaVsota += maksimalnaKategorijeVsote;
 
                 int odstotekKategorije = 0;
                 // A category with no counted questions scores 0.
@@ -57,11 +57,11 @@ namespace OpenReady
             }
 
             int skupniOdstotek = 0;
-            if (skupniMaksimalniMoznojekkumulativa > 0)
+            if (skupnaMaksimalnaVsota > 0)
             {
                 // The overall score uses the pooled weighted sums across all categories, not the
                 // average of the category percentages.
-                skupniOdstotek = (int)Math.Round(((celotnaUtezVsota / skupniMaksimalniMoznojekkumulativa) - 1.0) / 3.0 * 100);
+                skupniOdstotek = (int)Math.Round(((celotnaUtezVsota / skupnaMaksimalnaVsota) - 1.0) / 3.0 * 100);
             }
 
             return new RezultatIzracuna
