@@ -321,7 +321,7 @@ namespace OpenReady
                                     // Only eight label/percentage rows exist on the page. Any
                                     // extra categories are left out of the PDF, as they are on
                                     // screen.
-                                    if (i < 8)
+                                    if (i < UI_Labele.Length)
                                     {
                                         // The lambda runs later, inside GeneratePdf, after the
                                         // loop has finished. Copying the index gives each row its

@@ -74,7 +74,7 @@ namespace OpenReady
                         
                         // The Uri constructor throws on a relative or malformed address, so the
                         // link target must be absolute.
-                        Hyperlink link = new Hyperlink(new Run(linkText)) { NavigateUri = new System.Uri(url) };
+                        Hyperlink link = new Hyperlink(new Run(linkText)) { NavigateUri = new Uri(url) };
                         if (isBold) ((Run)link.Inlines.FirstInline).FontWeight = FontWeights.Bold;
                         if (isItalic) ((Run)link.Inlines.FirstInline).FontStyle = FontStyles.Italic;
                         link.Foreground = new SolidColorBrush(Color.FromRgb(5, 99, 193));

@@ -31,7 +31,7 @@ namespace OpenReady
             }
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void BtnStart_Click(object sender, RoutedEventArgs e)
         {
             // Data is reloaded before each assessment, so the new page starts from whatever
             // NaloziPodatke reads, not from earlier answers.
@@ -146,8 +146,7 @@ Public sector organisations play a distinctive role in this context: they collec
             string osrednjaVsebina = AppManager.JeAnglescina ? vsebinaEn : vsebina;
             // The current content is kept so InfoStran's Back can put it back without building a
             // new MainWindow.
-            object trenutnaStran = Content;
-            Content = new InfoStran(naslov, osrednjaVsebina, trenutnaStran);
+            Content = new InfoStran(naslov, osrednjaVsebina, Content);
         }
 
         private void Link2_Click(object sender, RoutedEventArgs e)
@@ -166,8 +165,7 @@ Nasvet: V **večjih organizacijah** je smiselno **oceno** izvesti na ravni **pos
 Tip: In **larger organisations**, it is advisable to conduct the **assessment** at the level of individual organisational units.";
 
             string osrednjaVsebina = AppManager.JeAnglescina ? vsebinaEn : vsebina;
-            object trenutnaStran = Content;
-            Content = new InfoStran(naslov, osrednjaVsebina, trenutnaStran);
+            Content = new InfoStran(naslov, osrednjaVsebina, Content);
         }
 
         private void BtnSL_Checked(object sender, RoutedEventArgs e)
